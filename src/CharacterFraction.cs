@@ -1,0 +1,9 @@
+/// <summary>
+/// The side a character is on.
+/// </summary>
+public enum CharacterFraction
+{
+    StandartNPC,
+    Player,
+    Criminal,
+}

@@ -1,0 +1,11 @@
+public class Weapon
+{
+    public enum WeaponID
+    {
+        noWeapon,
+        automatic,
+        shotgun,
+        pistol,
+        rocketgun,
+    }
+}

@@ -1,0 +1,23 @@
+// Stand-in for the Unity engine's Color: the engine can't run here.
+namespace UnityEngine
+{
+    public struct Color
+    {
+        public float r;
+        public float g;
+        public float b;
+        public float a;
+
+        public Color(float r, float g, float b, float a)
+        {
+            this.r = r;
+            this.g = g;
+            this.b = b;
+            this.a = a;
+        }
+
+        public static Color red => new Color(1f, 0f, 0f, 1f);
+
+        public static Color white => new Color(1f, 1f, 1f, 1f);
+    }
+}
