@@ -12,6 +12,21 @@ public class CriminalNeutralStateTests : SceneTest
     }
 
     [Fact]
+    public void AttacksAPlayerWhoComesWithin30UnitsWithinASecond()
+    {
+        AICharacter criminal = Criminal(50f, 88f);
+        AICharacter player = Character("Player", 50f, 12f, CharacterFraction.Player);
+        player.gameObject.tag = "Player";
+        Run(2f);
+        Assert.Equal(AICharacterState.CriminalNeutral, criminal.CurrentState);
+
+        player.transform.position = criminal.transform.position + new Vector3(0f, 0f, -20f);
+        Run(1f);
+        Assert.Equal(AICharacterState.Fight, criminal.CurrentState);
+        Assert.Same(player.transform, criminal.AttackTarget);
+    }
+
+    [Fact]
     public void HeadsForAnEmptyCarAndSitsInIt()
     {
         Transform car = SceneBuilder.AddCar("Car", new Vector3(60f, 0f, 80f));

@@ -30,8 +30,7 @@ namespace CharacterAIBehaviour.OnFixedUpdate
         {
             if (Time.time > _searchPlayerTime)
             {
-                // Player checks use the 10 s search interval, not the 0.2 s field.
-                _searchPlayerTime = Time.time + _searchIntervalTime;
+                _searchPlayerTime = Time.time + _searchPlayerIntervalTime;
                 SearchPlayer();
             }
 
