@@ -28,7 +28,7 @@ public abstract class SceneTest
 
     protected static void Run(float seconds)
     {
-        for (float end = Time.time + seconds; Time.time < end;)
+        for (int step = 0; step < (int)(seconds / Time.fixedDeltaTime + 0.5f); step++)
         {
             Physics.Simulate(Time.fixedDeltaTime);
         }
