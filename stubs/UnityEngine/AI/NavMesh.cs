@@ -28,9 +28,10 @@ namespace UnityEngine.AI
             foreach (var rectangle in InMask(areaMask))
             {
                 Vector3 point = new Vector3(Math.Clamp(sourcePosition.x, rectangle.minX, rectangle.maxX), 0f, Math.Clamp(sourcePosition.z, rectangle.minZ, rectangle.maxZ));
-                if (Vector3.Distance(point, sourcePosition) < hit.distance)
+                float distance = Vector3.Distance(point, sourcePosition);
+                if (distance < hit.distance)
                 {
-                    hit = new NavMeshHit { position = point, distance = Vector3.Distance(point, sourcePosition) };
+                    hit = new NavMeshHit { position = point, distance = distance };
                 }
             }
             return hit.distance <= maxDistance;
