@@ -1,3 +1,4 @@
+using System;
 using CharacterAIBehaviour.OnFixedUpdate;
 using UnityEngine;
 
@@ -37,6 +38,7 @@ public class AICharacter : MonoBehaviour
         CurrentState = state;
         FollowPoint = transform.position;
         CurrentSpeed = 0f;
+        (_behaviour as IDisposable)?.Dispose();
         _behaviour = CreateBehaviour(state);
     }
 
@@ -66,6 +68,11 @@ public class AICharacter : MonoBehaviour
             default:
                 return new NothingBehaviour(this);
         }
+    }
+
+    private void OnDestroy()
+    {
+        (_behaviour as IDisposable)?.Dispose();
     }
 
     private void FixedUpdate()

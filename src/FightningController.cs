@@ -39,6 +39,14 @@ public class FightningController : MonoBehaviour
     }
 
     /// <summary>
+    /// Forgets an enemy that has left the fight or been destroyed.
+    /// </summary>
+    public void RemoveEnemy(GTAThirdPersonCharacter enemy)
+    {
+        _enemies.Remove(enemy);
+    }
+
+    /// <summary>
     /// The enemies winding up or striking.
     /// </summary>
     public int CountAttackingEnemies()

@@ -1,3 +1,5 @@
+using System;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -13,6 +15,9 @@ public class TacticFightStateTests : SceneTest
     }
 
     private float VictimHealth => _victim.GetComponent<CharLife>().Health;
+
+    private static Delegate DamageHandlers => (Delegate)typeof(NPCEventMaster)
+        .GetField("OnNPCDamaged", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(NPCEventMaster.Instance);
 
     [Fact]
     public void GoesToItsPointAndStrikesWithASuperAttackThatStuns()
@@ -68,5 +73,30 @@ public class TacticFightStateTests : SceneTest
         Assert.Equal(1, controller.CountAttackingEnemies());
         _attacker.TPC.MeleeAttack(1f, _victim.transform);
         Assert.Equal(2, controller.CountAttackingEnemies());
+    }
+
+    [Fact]
+    public void AFighterThatLeavesOrIsDestroyedStopsListeningAndHoldsNoOtherBack()
+    {
+        AICharacter other = Character("Other", 60f, 12f, CharacterFraction.Criminal);
+        _attacker.Attack(_victim.transform);
+        other.Attack(_victim.transform);
+        while (!_attacker.PreperingMeleeAttackNow)
+        {
+            Run(0.02f);
+        }
+
+        _attacker.ChangeState(AICharacterState.WalkingOnSideWalk);
+        Assert.Single(DamageHandlers.GetInvocationList());
+        float health = VictimHealth;
+        Run(3f);
+        Assert.True(VictimHealth < health);
+
+        _attacker.Attack(_victim.transform);
+        UnityEngine.Object.Destroy(other.gameObject);
+        Assert.Single(DamageHandlers.GetInvocationList());
+        health = VictimHealth;
+        Run(5f);
+        Assert.True(VictimHealth < health);
     }
 }

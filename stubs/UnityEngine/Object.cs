@@ -25,7 +25,8 @@ namespace UnityEngine
         private static bool IsNull(Object obj) => ReferenceEquals(obj, null) || obj._destroyed;
 
         /// <summary>
-        /// Destroys a component, or a game object with all its components, at once.
+        /// Destroys a component, or a game object with all its components, at once; scripts get
+        /// OnDisable when enabled, then OnDestroy.
         /// </summary>
         public static void Destroy(Object obj)
         {
@@ -39,9 +40,13 @@ namespace UnityEngine
             }
             else if (obj is Component component)
             {
-                if (component is MonoBehaviour behaviour && behaviour.enabled)
+                if (component is MonoBehaviour behaviour)
                 {
-                    behaviour.Call("OnDisable");
+                    if (behaviour.enabled)
+                    {
+                        behaviour.Call("OnDisable");
+                    }
+                    behaviour.Call("OnDestroy");
                 }
                 component.gameObject.Components.Remove(component);
             }

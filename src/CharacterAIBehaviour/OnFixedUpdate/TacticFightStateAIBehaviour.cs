@@ -7,7 +7,7 @@ namespace CharacterAIBehaviour.OnFixedUpdate
     /// Melee state machine run from FixedUpdate: move to the fight point handed out by
     /// FightningController, wait there, wind up, strike, then start over from Reposition.
     /// </summary>
-    public class TacticFightStateAIBehaviour : AIBehaviour
+    public class TacticFightStateAIBehaviour : AIBehaviour, System.IDisposable
     {
         public enum TacticFightAIState
         {
@@ -66,14 +66,18 @@ namespace CharacterAIBehaviour.OnFixedUpdate
         }
 
         /// <summary>
-        /// The handler is removed only when this object is finalized, so until collection the
-        /// subscription keeps running and its null checks on the controller stay necessary.
+        /// Removes the handler and leaves the FightningController; the owner calls it when it
+        /// replaces this behaviour or is destroyed.
         /// </summary>
-        ~TacticFightStateAIBehaviour()
+        public void Dispose()
         {
             if (NPCEventMaster.Instance)
             {
                 NPCEventMaster.Instance.OnNPCDamaged -= OnNpcDamaged;
+            }
+            if (FightningController.Instance)
+            {
+                FightningController.Instance.RemoveEnemy(_characterController);
             }
         }
 
