@@ -20,9 +20,7 @@ namespace CharacterAIBehaviour.OnFixedUpdate
 
 		private Vector3 _fightingPoint;
 
-		private AICharacter _aiCharacter;
         private Animator _animator;
-        private GTAThirdPersonCharacter _tpc;
         private TacticFightAIState _state;
         private float _attackTime = 1.0f;
         private float _preparingAttackTimer;
@@ -38,10 +36,8 @@ namespace CharacterAIBehaviour.OnFixedUpdate
 
 		public TacticFightStateAIBehaviour(AICharacter character) : base(character)
         {
-            _aiCharacter = character;
             _animator = character.GetComponent<Animator>();
-            _tpc = character.GetComponent<GTAThirdPersonCharacter>();
-            _aiCharacter.stateProgress = 0;
+            _characterAI.stateProgress = 0;
             // Listens to damage events for every NPC; OnNpcDamaged filters for this character's
             // own CharLife.
             NPCEventMaster.Instance.OnNPCDamaged += OnNpcDamaged;
@@ -49,7 +45,7 @@ namespace CharacterAIBehaviour.OnFixedUpdate
 
         public TacticFightAIState State { get { return _state; } }
 
-        private float IdleTime { get { return _aiCharacter.FightIdleTime; } }
+        private float IdleTime { get { return _characterAI.FightIdleTime; } }
         private bool IsStunned
         {
             get
@@ -61,7 +57,7 @@ namespace CharacterAIBehaviour.OnFixedUpdate
         {
             get
             {
-                return _aiCharacter.PreperingMeleeAttackTime;
+                return _characterAI.PreperingMeleeAttackTime;
             }
         }
 
@@ -216,27 +212,27 @@ namespace CharacterAIBehaviour.OnFixedUpdate
                         _preparingAttackTimer += Time.fixedDeltaTime;
                         // Wind-up progress from 0 to 1, for example 0.3 s into a 0.6 s wind-up
                         // gives 0.5.
-                        _aiCharacter.stateProgress = (_preparingAttackTimer / PreparingMeleeAttackTime);
+                        _characterAI.stateProgress = (_preparingAttackTimer / PreparingMeleeAttackTime);
                         // Taking damage during the wind-up restarts it at zero.
-                        if (_aiCharacter.TPC.IsResivingDamage())
+                        if (_characterAI.TPC.IsResivingDamage())
                         {
                             _preparingAttackTimer = 0;
-                            _aiCharacter.PreperingMeleeAttackNow = false;
+                            _characterAI.PreperingMeleeAttackNow = false;
                         }
                     }
                     else
                     {
                         // SuperAttackProbability is compared with a uniform draw, so 0.2 makes
                         // about one attack in five a super attack.
-                        if (Random.Range(0.0f, 1.0f) < _aiCharacter.SuperAttackProbability)
+                        if (Random.Range(0.0f, 1.0f) < _characterAI.SuperAttackProbability)
                         {
                             //superAttack
-                            _characterController.MeleeAttack(_aiCharacter.DamageMultiplier, _characterAI.AttackTarget, true);
+                            _characterController.MeleeAttack(_characterAI.DamageMultiplier, _characterAI.AttackTarget, true);
                         }
                         else
                         {
                             //normalAttack
-                            _characterController.MeleeAttack(_aiCharacter.DamageMultiplier, _characterAI.AttackTarget);
+                            _characterController.MeleeAttack(_characterAI.DamageMultiplier, _characterAI.AttackTarget);
                         }
                         ChangeState(TacticFightAIState.Attack);
                         break;
@@ -323,7 +319,7 @@ namespace CharacterAIBehaviour.OnFixedUpdate
             {
                 case TacticFightAIState.Reposition:
                     _characterAI.PreperingMeleeAttackNow = false;
-                    _aiCharacter.stateProgress = 0;
+                    _characterAI.stateProgress = 0;
                     break;
 
                 case TacticFightAIState.Idle:
@@ -332,7 +328,7 @@ namespace CharacterAIBehaviour.OnFixedUpdate
                     break;
                 case TacticFightAIState.PrepareToAttack:
                     _preparingAttackTimer = 0;
-                    _aiCharacter.stateProgress = 0;
+                    _characterAI.stateProgress = 0;
                     _characterAI.PreperingMeleeAttackNow = true;
                     break;
                 case TacticFightAIState.GoToTarget:
