@@ -27,12 +27,12 @@ namespace CharacterAIBehaviour.OnFixedUpdate
         private float _idleTimer;
         private float _attackTimer;
 
-		private float _nextDetectOstacleTime;
+		private float _obstacleDetectTimer;
         private const float _obstacleDetectInterval = 0.5f;
 
 		int directionRandom;
-		private float _nextdirection;
-		private const float _obstacledirection = 1f;
+		private float _directionTimer;
+		private const float _directionChangeInterval = 1f;
 
 		public TacticFightStateAIBehaviour(AICharacter character) : base(character)
         {
@@ -121,17 +121,17 @@ namespace CharacterAIBehaviour.OnFixedUpdate
 						// Obstacle checks are throttled: after each sidestep, 0.5 s of unscaled
 						// time passes before the next check, and the follow point stays unchanged
 						// in that time.
-						if (_nextDetectOstacleTime < _obstacleDetectInterval) {
-						_nextDetectOstacleTime += Time.unscaledDeltaTime;
+						if (_obstacleDetectTimer < _obstacleDetectInterval) {
+						_obstacleDetectTimer += Time.unscaledDeltaTime;
 							return;
 						}
 						// The sidestep direction (0 right, 1 left, 2 back) is rerolled about once
 						// per second of unscaled time.
-						if (_nextdirection < _obstacledirection) {
-							_nextdirection += Time.unscaledDeltaTime;
+						if (_directionTimer < _directionChangeInterval) {
+							_directionTimer += Time.unscaledDeltaTime;
 						} else {
 							directionRandom = Random.Range (0, 3);
-							_nextdirection = 0f;
+							_directionTimer = 0f;
 						}
 
 						RaycastHit[] hits;
@@ -163,7 +163,7 @@ namespace CharacterAIBehaviour.OnFixedUpdate
 							// Aims 10 units to the chosen side so the path leaves the blocker
 							// before heading back to the fight point.
 							_characterAI.FollowPoint = _transform.position + direction * 10f;
-							_nextDetectOstacleTime = 0;
+							_obstacleDetectTimer = 0;
 						} else {
 							_characterAI.FollowPoint = _fightingPoint;
 						}
