@@ -102,19 +102,17 @@ namespace CharacterAIBehaviour.OnFixedUpdate
         private void SearchTargetForAttack()
         {
             Transform closerEnemy = null;
-            bool _hasRangedWeapon = HasRangedWeapon();
+            bool hasRangedWeapon = HasRangedWeapon();
             foreach (GTAThirdPersonCharacter targetController in MonoBehaviour.FindObjectsOfType<GTAThirdPersonCharacter>())
             {
-                float _distance;
-
-                _distance = Vector3.Distance(_transform.position, targetController.transform.position);
-                if (_distance > _radius || targetController.characterFraction != CharacterFraction.StandartNPC)
+                float distance = Vector3.Distance(_transform.position, targetController.transform.position);
+                if (distance > _radius || targetController.characterFraction != CharacterFraction.StandartNPC)
                 {
                     continue;
                 }
                 // Targets in cars are skipped unless this criminal has a ranged weapon with
                 // bullets.
-                if (targetController.SitInCarController != null && !_hasRangedWeapon)
+                if (targetController.SitInCarController != null && !hasRangedWeapon)
                 {
                     continue;
                 }
@@ -124,7 +122,7 @@ namespace CharacterAIBehaviour.OnFixedUpdate
                 }
                 else
                 {
-                    if (_distance < Vector3.Distance(_transform.position, closerEnemy.position))
+                    if (distance < Vector3.Distance(_transform.position, closerEnemy.position))
                     {
                         closerEnemy = targetController.transform;
                     }
@@ -147,26 +145,26 @@ namespace CharacterAIBehaviour.OnFixedUpdate
         /// </summary>
         private bool HasRangedWeapon()
         {
-            Inventory _inventar = _transform.GetComponent<Inventory>();
-            Weapon.WeaponID _curWeapon = Weapon.WeaponID.noWeapon;
-            if (_curWeapon == Weapon.WeaponID.noWeapon)
-                _curWeapon = CheckWeapon(Weapon.WeaponID.automatic, _inventar);
-            if (_curWeapon == Weapon.WeaponID.noWeapon)
-                _curWeapon = CheckWeapon(Weapon.WeaponID.shotgun, _inventar);
-            if (_curWeapon == Weapon.WeaponID.noWeapon)
-                _curWeapon = CheckWeapon(Weapon.WeaponID.pistol, _inventar);
-            if (_curWeapon == Weapon.WeaponID.noWeapon)
-                _curWeapon = CheckWeapon(Weapon.WeaponID.rocketgun, _inventar);
-            if (_curWeapon != Weapon.WeaponID.noWeapon)
+            Inventory inventory = _transform.GetComponent<Inventory>();
+            Weapon.WeaponID currentWeapon = Weapon.WeaponID.noWeapon;
+            if (currentWeapon == Weapon.WeaponID.noWeapon)
+                currentWeapon = CheckWeapon(Weapon.WeaponID.automatic, inventory);
+            if (currentWeapon == Weapon.WeaponID.noWeapon)
+                currentWeapon = CheckWeapon(Weapon.WeaponID.shotgun, inventory);
+            if (currentWeapon == Weapon.WeaponID.noWeapon)
+                currentWeapon = CheckWeapon(Weapon.WeaponID.pistol, inventory);
+            if (currentWeapon == Weapon.WeaponID.noWeapon)
+                currentWeapon = CheckWeapon(Weapon.WeaponID.rocketgun, inventory);
+            if (currentWeapon != Weapon.WeaponID.noWeapon)
             {
                 return true;
             }
             return false;
         }
 
-        private Weapon.WeaponID CheckWeapon(Weapon.WeaponID weapon, Inventory _inventar)
+        private Weapon.WeaponID CheckWeapon(Weapon.WeaponID weapon, Inventory inventory)
         {
-            if (_inventar.HasWeapon(weapon) && _inventar.BulletsCount(weapon) > 0)
+            if (inventory.HasWeapon(weapon) && inventory.BulletsCount(weapon) > 0)
                 return weapon;
             else
                 return Weapon.WeaponID.noWeapon;

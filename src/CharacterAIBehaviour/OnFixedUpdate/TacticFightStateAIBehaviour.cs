@@ -106,8 +106,8 @@ namespace CharacterAIBehaviour.OnFixedUpdate
                 // once the stun ends.
                 ResetState();
             }
-			Ray _ray = new Ray (_transform.position + Vector3.up, _transform.forward); //check front
-			Debug.DrawRay (_ray.origin, _ray.direction, Color.red);
+			Ray ray = new Ray (_transform.position + Vector3.up, _transform.forward); //check front
+			Debug.DrawRay (ray.origin, ray.direction, Color.red);
         }
 
         private void UpdateState(TacticFightAIState state)
@@ -134,9 +134,8 @@ namespace CharacterAIBehaviour.OnFixedUpdate
 							_directionTimer = 0f;
 						}
 
-						RaycastHit[] hits;
-						hits = Physics.RaycastAll (_transform.position + Vector3.up, _transform.forward, 0.5f); //check front
-						bool IsObstacle = false;
+						RaycastHit[] hits = Physics.RaycastAll (_transform.position + Vector3.up, _transform.forward, 0.5f); //check front
+						bool isObstacle = false;
 						// Only other rigidbody roots count as obstacles; the player and this
 						// character's own colliders are ignored.
 						foreach (RaycastHit hit in hits)
@@ -144,10 +143,10 @@ namespace CharacterAIBehaviour.OnFixedUpdate
 						    && !hit.transform.CompareTag ("Player") 
 						    && null != hit.transform.root.GetComponent<Rigidbody>()) 
 						{
-							IsObstacle = true;
+							isObstacle = true;
 						}
 						
-						if (IsObstacle) {
+						if (isObstacle) {
 							Vector3 direction;
 							switch (directionRandom) {
 							case 0:
@@ -244,18 +243,17 @@ namespace CharacterAIBehaviour.OnFixedUpdate
                     _characterController.Rotate(TurnToFightingTarget(_characterAI.AttackTarget));
                     if (Vector3.Distance(_characterAI.transform.position, _characterAI.AttackTarget.position) > 1.5f)
                     {
-						RaycastHit[] hits;
-						hits = Physics.RaycastAll (_transform.position + Vector3.up, _transform.forward, 0.5f); //check front
-						bool IsObstacle = false;
+						RaycastHit[] hits = Physics.RaycastAll (_transform.position + Vector3.up, _transform.forward, 0.5f); //check front
+						bool isObstacle = false;
 						foreach (RaycastHit hit in hits)
 						if (hit.transform.root != _transform
 						    && !hit.transform.CompareTag ("Player") 
 						    && null != hit.transform.root.GetComponent<Rigidbody>()) 
 						{
-							IsObstacle = true;
+							isObstacle = true;
 						}
 
-						if (IsObstacle) {
+						if (isObstacle) {
 							_characterAI.FollowPoint = _transform.position - new Vector3(_fightingPoint.y * 2 , 0.5f, _fightingPoint.x * 2);
 							
 						} else {
