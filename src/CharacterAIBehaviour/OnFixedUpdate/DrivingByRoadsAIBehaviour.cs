@@ -197,7 +197,7 @@ namespace CharacterAIBehaviour.OnFixedUpdate
         }
 
         /// <summary>
-        /// Casts five rays at lane offsets 1.25, 0.75, 0.25, -0.25 and -0.75 from the driver seat.
+        /// Casts six rays at lane offsets 1.25 to -1.25, 0.5 apart, from the driver seat.
         /// Result: negative infinity means nothing was hit; positive infinity means a rigidbody was
         /// hit; otherwise it is the previous lane's offset divided by 1.25, and 1 if the very first
         /// ray hits something static. Scans run at most every 0.5 s.
