@@ -216,7 +216,7 @@ namespace CharacterAIBehaviour.OnFixedUpdate
             for (float i = 1.25f; i >= -1.25; i -= 0.5f)
             {
                 Vector3 origin = _carTransform.position + _carTransform.up + _carTransform.forward * _driverSitPlaceOffsetByZ + _carTransform.right * i;
-                Debug.DrawLine(origin, origin + _carTransform.forward * distanse, Color.white, 0.5f);
+                Debug.DrawLine(origin, origin + _carTransform.forward * distanse, Color.white, _obstacleDetectInterval);
                 RaycastHit[] hits = Physics.RaycastAll(origin, _carTransform.forward, distanse);
                 foreach (RaycastHit hit in hits)
                 {
